@@ -54,20 +54,28 @@ namespace MathsQuiz.Views
             if (difficulty < 0)
                 return;
 
+            await PlayGame((GameModes)id, difficulty, numbersOfQuestions[difficulty]);
+        }
+
+        /// <summary>
+        /// Opens a new quiz of the mode, as the practice list and the score board's Play Again ask.
+        /// </summary>
+        public async Task PlayGame(GameModes mode, int difficulty, int numberOfQuestions)
+        {
             Page quiz;
-            switch ((GameModes)id)
+            switch (mode)
             {
                 case GameModes.Subtraction:
-                    quiz = new Subtraction(difficulty, numbersOfQuestions[difficulty]);
+                    quiz = new Subtraction(difficulty, numberOfQuestions);
                     break;
                 case GameModes.Multiplication:
-                    quiz = new Multiplication(difficulty, numbersOfQuestions[difficulty]);
+                    quiz = new Multiplication(difficulty, numberOfQuestions);
                     break;
                 case GameModes.Division:
-                    quiz = new Division(difficulty, numbersOfQuestions[difficulty]);
+                    quiz = new Division(difficulty, numberOfQuestions);
                     break;
                 default:
-                    quiz = new Addition(difficulty, numbersOfQuestions[difficulty]);
+                    quiz = new Addition(difficulty, numberOfQuestions);
                     break;
             }
             await Navigation.PushModalAsync(new NavigationPage(quiz));

@@ -42,6 +42,8 @@ namespace MathsQuiz.Views
                 // enum does.
                 int id = (int)((HomeMenuItem)e.SelectedItem).Id;
                 await RootPage.NavigateFromMenu(id);
+                // Cleared after navigating, so the same row raises ItemSelected on its next tap.
+                ListViewMenu.SelectedItem = null;
             };
         }
     }

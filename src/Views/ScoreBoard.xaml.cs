@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MathsQuiz.Views;
+using MathsQuiz.Models;
 
 namespace MathsQuiz.Views
 {
@@ -56,8 +57,8 @@ namespace MathsQuiz.Views
         {
             //Variable to collect the selected user input.
             this.difficulty = difficulty;
-            // Difficulty and question count are kept so the replay handler can start a new
-            // Addition page with the same settings.
+            // Mode, difficulty and question count are kept so the replay handler can start a new
+            // game with the same settings.
             this.numberOfQuestions = numberOfQuestions;
             this.gameMode = gameMode;
             this.message = message;
@@ -124,13 +125,14 @@ namespace MathsQuiz.Views
         }
 
         // Navigation to play again with the current game. 
-        private void PlayAgain_Clicked(object sender, EventArgs e)
+        private async void PlayAgain_Clicked(object sender, EventArgs e)
         {
             //To collect garbage value from memory.
             GC.Collect();
 
-            //When the user engage with play again button, the user will be navigated to a new addition game page.
-            Application.Current.MainPage = new NavigationPage(new Addition(difficulty, numberOfQuestions));
+            //When the user engage with play again button, a new game of the same mode opens over a new main page.
+            Application.Current.MainPage = new MainPage();
+            await RootPage.PlayGame((GameModes)Enum.Parse(typeof(GameModes), gameMode), difficulty, numberOfQuestions);
         }
 
         
@@ -140,8 +142,9 @@ namespace MathsQuiz.Views
             //To collect garbage value from memory.
             GC.Collect(); 
 
-            //This navigation will trigger to NavigationPage(NavigationPage).
-            Application.Current.MainPage = new NavigationPage(new HomePage()); 
+            //This navigation opens the practice list over a new main page.
+            Application.Current.MainPage = new MainPage();
+            RootPage.Navigation.PushModalAsync(new NavigationPage(new HomePage()));
             // MainPage has already been replaced by this point, and the base result is passed back
             // unchanged.
             return base.OnBackButtonPressed();

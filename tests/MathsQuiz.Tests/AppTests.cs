@@ -54,6 +54,13 @@ namespace MathsQuiz.Tests
 
         string Answer(int value) => Tap(value.ToString().Select(digit => digit.ToString()).Append("✔").ToArray());
 
+        string AnswerAll(int questions)
+        {
+            for (int answered = 1; answered < questions; answered++)
+                Answer(Solution());
+            return Answer(Solution());
+        }
+
         [Fact]
         public void StartsOnTheWelcomePageWithItsMenu()
         {
@@ -157,6 +164,47 @@ namespace MathsQuiz.Tests
         {
             Assert.StartsWith("== Welcome ==", Tap("menu", row));
             Assert.StartsWith("! NotImplementedInReferenceAssemblyException: ", errors.ToString());
+        }
+
+        [Fact]
+        public void PlayAgainStartsTheSameGameAgain()
+        {
+            Tap("Practice", "Divide", "Medium");
+            AnswerAll(15);
+            Assert.StartsWith("== Division ==", Tap("Play Again"));
+            Assert.Contains("15\nScore out of 15\nDivision/Medium\n", AnswerAll(15));
+
+            Tap("Play Again");
+            Assert.StartsWith("== Welcome ==", Tap("Exit", "Yes"));
+            Assert.Empty(errors.ToString());
+        }
+
+        [Fact]
+        public void PlayNowAndRewardGameOpenTheRewardGame()
+        {
+            Assert.StartsWith("== Play Game ==", Tap("Play Now"));
+            Assert.StartsWith("== Welcome ==", Tap("Cancel"));
+            Assert.StartsWith("== Play Game ==", Tap("Practice", "Reward Game"));
+            Assert.StartsWith("== Practice ==", Tap("Cancel"));
+        }
+
+        [Fact]
+        public void BackOnTheScoreBoardOpensThePracticeList()
+        {
+            Tap("Practice", "Add", "Easy");
+            AnswerAll(8);
+            Assert.StartsWith("== Practice ==", Tap("back"));
+            Assert.StartsWith("== Addition ==", Tap("Add", "Easy"));
+            Assert.StartsWith("== Practice ==", Tap("Exit", "Yes"));
+            Assert.StartsWith("== Welcome ==", Tap("‹ Back"));
+            Assert.Empty(errors.ToString());
+        }
+
+        [Fact]
+        public void MenuRowOpensOnItsSecondTap()
+        {
+            Tap("menu", "Practice", "‹ Back");
+            Assert.StartsWith("== Practice ==", Tap("menu", "Practice"));
         }
     }
 }
