@@ -90,13 +90,12 @@ namespace PhoneHost
         {
             SynchronizationContext.SetSynchronizationContext(loop);
             line = line.Trim();
-            IReadOnlyList<Page> modals = app.MainPage.Navigation.ModalStack;
-            Item item = Items().FirstOrDefault(i => i.Tap != null && i.Names.Any(name => Matches(name, line)));
-            if (dialogs.Count == 0 && line == "menu" && modals.Count == 0 && app.MainPage is FlyoutPage flyout)
+            Item item;
+            if (dialogs.Count == 0 && line == "menu" && Root == app.MainPage && app.MainPage is FlyoutPage flyout)
                 Run(() => flyout.IsPresented = true);
             else if (dialogs.Count == 0 && line == "back")
-                Run(() => (modals.LastOrDefault() ?? app.MainPage).SendBackButtonPressed());
-            else if (item != null)
+                Run(() => Root.SendBackButtonPressed());
+            else if ((item = Items().FirstOrDefault(i => i.Tap != null && i.Names.Any(name => Matches(name, line)))) != null)
                 Run(item.Tap);
             else
                 output.WriteLine("? " + line);
@@ -161,14 +160,17 @@ namespace PhoneHost
             setResult();
         }
 
+        /// <summary>The last modal page, else MainPage: the page the back button goes to.</summary>
+        Page Root => app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
+
         /// <summary>
-        /// The page on top: the last modal page, else MainPage, through a NavigationPage's current
-        /// page and a FlyoutPage's detail or open flyout. toolbar tells whether a NavigationPage
-        /// shows the page's toolbar items.
+        /// The page on top: Root, through a NavigationPage's current page and a FlyoutPage's
+        /// detail or open flyout. toolbar tells whether a NavigationPage shows the page's toolbar
+        /// items.
         /// </summary>
         Page TopPage(out bool toolbar)
         {
-            Page page = app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
+            Page page = Root;
             toolbar = false;
             while (true)
             {

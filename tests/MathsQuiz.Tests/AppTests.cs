@@ -104,9 +104,7 @@ namespace MathsQuiz.Tests
             Tap("Try Again!", "1", "Clear");
             Assert.Contains("Correct: 2", Answer(Solution()));
 
-            for (int answered = 4; answered < questions; answered++)
-                Answer(Solution());
-            string screen = Answer(Solution());
+            string screen = AnswerAll(questions - 3);
             Assert.StartsWith("== Score Board ==", screen);
             Assert.Contains($"{questions - 1}\nScore out of {questions}\n{mode}/{difficulty}\nⓘ You seems great at {mode}.", screen);
             Assert.Contains("Questions you need to practice:\n\n› " + missed + "\n", screen);
