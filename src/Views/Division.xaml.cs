@@ -105,10 +105,8 @@ namespace MathsQuiz.Views
                     {
                         do
                         {
-                            // A redraw at this level uses the 1..9 range, not the 3..12 of the
-                            // first draw, so easier pairs can appear here.
-                            firstNumber = num.Next(1, 10);
-                            secondNumber = num.Next(1, 10);
+                            firstNumber = num.Next(3, 13);
+                            secondNumber = num.Next(3, 13);
                             total = firstNumber / secondNumber;
                             question.Text = firstNumber + " " + divide + " " + secondNumber + " = ?";
                         } while ((firstNumber % secondNumber) != 0);
@@ -131,8 +129,8 @@ namespace MathsQuiz.Views
                     {
                         do
                         {
-                            firstNumber = num.Next(1, 10);
-                            secondNumber = num.Next(1, 10);
+                            firstNumber = num.Next(4, 15);
+                            secondNumber = num.Next(4, 15);
                             total = firstNumber / secondNumber;
                             question.Text = firstNumber + " " + divide + " " + secondNumber + " = ?";
                         } while ((firstNumber % secondNumber) != 0);

@@ -113,6 +113,21 @@ namespace MathsQuiz.Tests
             Assert.Empty(errors.ToString());
         }
 
+        [Theory]
+        [InlineData("Medium", 15, 3, 12)]
+        [InlineData("Hard", 25, 4, 14)]
+        public void DivisionAsksFromItsDifficultysRange(string difficulty, int questions, int least, int most)
+        {
+            Tap("Practice", "Divide", difficulty);
+            for (int answered = 0; answered < questions; answered++)
+            {
+                Match question = Question.Match(phone.Screen());
+                Assert.InRange(int.Parse(question.Groups[1].Value), least, most);
+                Assert.InRange(int.Parse(question.Groups[3].Value), least, most);
+                Answer(Solution());
+            }
+        }
+
         [Fact]
         public void CancelledDifficultyStaysOnThePracticeList()
         {
