@@ -145,9 +145,9 @@ namespace MathsQuiz.Views
             //This navigation opens the practice list over a new main page.
             Application.Current.MainPage = new MainPage();
             RootPage.Navigation.PushModalAsync(new NavigationPage(new HomePage()));
-            // MainPage has already been replaced by this point, and the base result is passed back
-            // unchanged.
-            return base.OnBackButtonPressed();
+            // Back is handled here: MainPage has been replaced, so the base handler would return
+            // false and the phone would close the app.
+            return true;
         }
 
         // Navigation to home page.

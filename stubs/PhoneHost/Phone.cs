@@ -94,7 +94,12 @@ namespace PhoneHost
             if (dialogs.Count == 0 && line == "menu" && Root == app.MainPage && app.MainPage is FlyoutPage flyout)
                 Run(() => flyout.IsPresented = true);
             else if (dialogs.Count == 0 && line == "back")
-                Run(() => Root.SendBackButtonPressed());
+                Run(() =>
+                {
+                    // A back press that no page handles closes the app on a phone.
+                    if (!Root.SendBackButtonPressed())
+                        output.WriteLine("! Back was not handled: the phone closes the app");
+                });
             else if ((item = Items().FirstOrDefault(i => i.Tap != null && i.Names.Any(name => Matches(name, line)))) != null)
                 Run(item.Tap);
             else
